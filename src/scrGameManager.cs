@@ -225,16 +225,14 @@ public class scrGameManager : MonoBehaviour
                     // The remaining enabled player gets the point for the round.
                     if (PlayerList[i].GetComponent<scrPlayer>().enabled == true)
                         PlayerList[i].GetComponent<scrPlayer>().score++;
-                    
-                    // These resets sit inside the loop, so they run once per player, and
-                    // numberOfRounds rises by the player count.
-                    numberOfRounds++;
-                    inRound = false;
-                    currentStartingTime = startingTime;
-                    // numberOfTurns returns to zero, so the first shot's speed formula in
-                    // scrPlayer gives zero.
-                    numberOfTurns = 0;
                 }
+
+                numberOfRounds++;
+                inRound = false;
+                currentStartingTime = startingTime;
+                // numberOfTurns returns to zero, so the first shot's speed formula in
+                // scrPlayer gives zero.
+                numberOfTurns = 0;
             }
         }
     }
