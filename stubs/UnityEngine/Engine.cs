@@ -42,7 +42,7 @@ namespace UnityEngine
         // trigger, else OnCollisionEnter2D with the normal from the other's centre to this one's.
         static void Physics()
         {
-            foreach (Rigidbody2D body in SceneManager.objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 body.transform.position = body.transform.position + (Vector3)(body.velocity * Time.fixedDeltaTime);
                 if (body.moveTo != null)
