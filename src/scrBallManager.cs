@@ -43,9 +43,10 @@ public class scrBallManager : MonoBehaviour
 
         if(ShootingBall == null)
         {
-            // Instantiated fallback balls are not added to Balls, so they are never reused or
-            // cleared at round end.
+            // The copy joins Balls, so it is reused and cleared at round end like the others.
             ShootingBall = Instantiate(BallManager.FallBackBall, newPosition, newRotation) as GameObject;
+            System.Array.Resize(ref BallManager.Balls, BallManager.Balls.Length + 1);
+            BallManager.Balls[BallManager.Balls.Length - 1] = ShootingBall;
         }
         
         ShootingBall.transform.position = newPosition;
