@@ -44,7 +44,7 @@ public class scrBallManager : MonoBehaviour
         if(ShootingBall == null)
         {
             // The copy joins Balls, so it is reused and cleared at round end like the others.
-            ShootingBall = Instantiate(BallManager.FallBackBall, newPosition, newRotation) as GameObject;
+            ShootingBall = Instantiate(BallManager.FallBackBall, newPosition, newRotation);
             System.Array.Resize(ref BallManager.Balls, BallManager.Balls.Length + 1);
             BallManager.Balls[BallManager.Balls.Length - 1] = ShootingBall;
         }
