@@ -191,7 +191,7 @@ public class scrGameManager : MonoBehaviour
 
 
         // Counts knocked-out players; three out of four means one is left standing.
-        float noBallScore = 0;
+        float numberOfPlayersOut = 0;
 
         
 
@@ -201,11 +201,11 @@ public class scrGameManager : MonoBehaviour
             {
                 if (PlayerList[i].GetComponent<scrPlayer>().enabled == false)
                 {
-                    noBallScore++;
-                    Debug.Log(noBallScore);
+                    numberOfPlayersOut++;
+                    Debug.Log(numberOfPlayersOut);
                 }
             }
-            if (noBallScore >= 3)
+            if (numberOfPlayersOut >= 3)
             {
                 Debug.Log("nouveauround");
                 for (int i = 0; i < scrBallManager.BallManager.Balls.Length; i++)
